@@ -37,3 +37,11 @@ static class Play
 		});
 	}
 }
+
+static class Near
+{
+	public static void Equal (Vector3 expected, Vector3 actual)
+	{
+		Assert.True (System.MathF.Abs (expected.x - actual.x) + System.MathF.Abs (expected.y - actual.y) + System.MathF.Abs (expected.z - actual.z) < 0.001f, expected + " != " + actual);
+	}
+}
