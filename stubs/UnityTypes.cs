@@ -13,6 +13,8 @@ namespace UnityEngine
 	{
 		public static Vector3 zero { get { return default; } }
 
+		public override string ToString () { return "(" + x + ", " + y + ", " + z + ")"; }
+
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
