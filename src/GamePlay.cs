@@ -466,7 +466,7 @@ public class GamePlay : MonoBehaviour
 			Global.isSuccess = true;		
 			// The cast applies to targetTime alone. With targetTime 30.9 and level 4, the bonus is
 			// 30*5 + 4*7 = 178.
-			bestScore += (int)timer.targetTime * 5 + (selectedLevel * 7);
+			Global.score += (int)timer.targetTime * 5 + (selectedLevel * 7);
 			if (bestScore < Global.score) {
 				bestScore = Global.score;
 				SecurePlayerPrefs.SetString ("bestScore", bestScore + string.Empty, Global.PASSWORD);
@@ -596,6 +596,7 @@ public class GamePlay : MonoBehaviour
 		topWeapon = 68;
 		GUI.DrawTexture (rectTopGun, gunImage);
 		GUI.Label (rectTopAmo, gunHanddle.CurrentGun.AmmoPackMax+gunHanddle.CurrentGun.currentBulletsInMagazine + "/" + (gunHanddle.CurrentGun.AmmoPack + gunHanddle.CurrentGun.Clip), guiSkin.customStyles [9]);
+		ShowScores ();
 
 	}
 
