@@ -59,7 +59,9 @@ public static class GameScene
 		spawner.objId = "soldiers";
 		spawner.maxObsAtATime = 3;
 		spawner.TotalObjectGen = 10;
-		spawner.generateObjects = new [] { Enemy (spawner) };
+		spawner.generateObjects = new [] { Enemy () };
+		spawner.walkAnimationList = new [] { new AnimationClip { name = "walk" } };
+		spawner.runAnimationList = new [] { new AnimationClip { name = "run" } };
 		spawner.objectRoot = new [] { Root (-10), Root (10) };
 		return gamePlay;
 	}
@@ -88,7 +90,7 @@ public static class GameScene
 		return new [] { layout };
 	}
 
-	static GameObject Enemy (GeneratePoints spawner)
+	static GameObject Enemy ()
 	{
 		GameObject enemy = new GameObject ("Enemy");
 		Animation animation = enemy.AddComponent<Animation> ();
@@ -103,8 +105,6 @@ public static class GameScene
 		enemy.AddComponent<EnemyController> ();
 		enemy.AddComponent<PatrolBehavior> ().enabled = false;
 		enemy.AddComponent<Rigidbody> ().freezeRotation = true;
-		spawner.walkAnimationList = new [] { new AnimationClip { name = "walk" } };
-		spawner.runAnimationList = new [] { new AnimationClip { name = "run" } };
 		return Engine.Prefab (enemy);
 	}
 
