@@ -107,7 +107,7 @@ public class Status : MonoBehaviour
 	public IEnumerator Hited(int index)
 	{
 		if(isHited)
-			yield return true;
+			yield break;
 		
 		isHited=true;
 		
@@ -141,8 +141,8 @@ public class Status : MonoBehaviour
 			}
 		}
 		
-		// Each hit restarts the 1.5 second timer, so the earlier pose resumes 1.5 seconds after
-		// the latest hit.
+		// A hit during a hit reaction stops at the isHited check, so the earlier pose resumes
+		// 1.5 seconds after the hit that started the reaction.
 		CancelInvoke("PlayBeforeHitAnimation");
 		Invoke("PlayBeforeHitAnimation",1.5f);
 	}

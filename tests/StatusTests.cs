@@ -60,7 +60,7 @@ public class StatusTests
 	}
 
 	[Fact]
-	public void AHitPlaysAHitClipThenTheEarlierAnimationOnePointFiveSecondsAfterTheLastHit ()
+	public void AHitPlaysAHitClipThenTheEarlierAnimationOnePointFiveSecondsAfterTheFirstHit ()
 	{
 		Status enemy = Enemy ();
 		Animation animation = enemy.GetComponent<Animation> ();
@@ -70,9 +70,9 @@ public class StatusTests
 		Assert.True (animation.IsPlaying ("hit"));
 		Play.Seconds (1);
 		enemy.ApplyDamage (30, Vector3.zero, "hit_body");
-		Play.Seconds (1.2f);
+		Play.Seconds (0.4f);
 		Assert.True (animation.IsPlaying ("hit"));
-		Play.Seconds (0.5f);
+		Play.Seconds (0.2f);
 		Assert.True (animation.IsPlaying ("walk"));
 		Assert.Equal (0, Global.totalKill);
 	}
