@@ -181,9 +181,8 @@ public class GamePlay : MonoBehaviour
 			
 			itWasPaused = true;
 			
-			// SleepTimeout.SystemSetting, so the device may sleep while paused. Unpausing restores
-			// NeverSleep.
-			Screen.sleepTimeout = -2;
+			// The device may sleep while paused. Unpausing restores NeverSleep.
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		}
 
 		if (!Global.isPause && itWasPaused) {
@@ -421,7 +420,7 @@ public class GamePlay : MonoBehaviour
 			ShowAdInstertetial ();
 			alpha = 0.1f;
 			FB.Event4Js("fb_mobile_level_achieved", SecurePlayerPrefs.GetInt ("selectedLevel", "1", Global.PASSWORD) + " Failed");
-			Screen.sleepTimeout = -2;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		}
 
 		alpha += (alpha) / 20; //duration
@@ -474,7 +473,7 @@ public class GamePlay : MonoBehaviour
 					
 			PlayerPrefs.Save ();
 			alpha = 0.1f;
-			Screen.sleepTimeout = -2;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		}
 		
 		if(rateUs){
@@ -590,7 +589,7 @@ public class GamePlay : MonoBehaviour
 				GetComponent<AudioSource> ().PlayOneShot (buttonClick, 1f);
 			}
 			Global.isPause = true;
-			Screen.sleepTimeout = -2;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		}
 
 		topWeapon = 68;
