@@ -104,18 +104,16 @@ public class GamePlay : MonoBehaviour
 		
 		// The values are compared case-sensitively: the tutorial key uses "true" and the music key
 		// uses "True". Any other stored text counts as false.
-		showTutorial = SecurePlayerPrefs.GetString ("showTutorial", "true", Global.PASSWORD) == "true" ? true : false;
+		showTutorial = SecurePlayerPrefs.GetString ("showTutorial", "true", Global.PASSWORD) == "true";
 		Global.isGameStart = !showTutorial;
 		selectedLevel = SecurePlayerPrefs.GetInt ("selectedLevel", "1", Global.PASSWORD);
 		bestScore = SecurePlayerPrefs.GetInt ("bestScore", "0", Global.PASSWORD);
-		isSoundOn = SecurePlayerPrefs.GetString ("MusicOn", "True", Global.PASSWORD) == "True" ? true : false;
+		isSoundOn = SecurePlayerPrefs.GetString ("MusicOn", "True", Global.PASSWORD) == "True";
 
 		if (isSoundOn) {
-			isSoundOn = true;
 			AudioListener.volume = 1;
 			AudioListener.pause = false;
 		} else {
-			isSoundOn = false;
 			AudioListener.volume = 0;
 			AudioListener.pause = true;
 		}
@@ -415,7 +413,7 @@ public class GamePlay : MonoBehaviour
 			// Destroy is deferred to the end of the frame, so Player.transform is still readable
 			// on the next line.
 			Destroy (Player);
-			GameObject dead = Instantiate(deadPlayer, Player.transform.position, Quaternion.identity) as GameObject;
+			Instantiate(deadPlayer, Player.transform.position, Quaternion.identity);
 			HideGun ();				
 			ShowAdInstertetial ();
 			alpha = 0.1f;
