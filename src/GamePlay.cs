@@ -29,23 +29,23 @@ public class GamePlay : MonoBehaviour
 	int bestScore;
 	bool showTutorial;
 
-	Rect rectTopAmo;
+	Rect rectTopAmmo;
 	Rect rectTopGun;
 
-	Rect rectGamePuseText;
+	Rect rectGamePauseText;
 	Rect rectGameResumeBtn;
 	Rect rectRestart;
-	Rect rectManu;
-	Rect rectResatrtGamOver;
-	Rect rectManuGamOver;
-	Rect rectGameSuccesText;
+	Rect rectMenu;
+	Rect rectRestartGameOver;
+	Rect rectMenuGameOver;
+	Rect rectGameSuccessText;
 	Rect rectNextLevel;
 	Rect rectPause;
 	Rect rectScore;
 	Rect rectBestScr;
 	Rect rectTotalHits;
 	Rect rectHeadShotMsg;
-	Rect rectGamOvrText;
+	Rect rectGameOverText;
 	Rect rectFullScreen;
 	Rect rectRateUs;
 	Rect rectRate1To3;
@@ -77,21 +77,21 @@ public class GamePlay : MonoBehaviour
 		rectFullScreen = new Rect (0, 0, SW, SH);
 		// Positions scale with width, but sizes scale with height, so buttons keep their shape
 		// across aspect ratios. The rects are built once and ignore later resizes.
-		rectManu = new Rect (SW * 0.62f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
+		rectMenu = new Rect (SW * 0.62f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
 		rectRestart = new Rect (SW * 0.47f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
 		rectGameResumeBtn = new Rect (SW * 0.32f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
 		rectRate1To3 = new Rect (SW * 0.32f, SH * 0.5f, SH * 0.35f, SH * 0.14f);
 		rectRate4To5 = new Rect (SW * 0.62f, SH * 0.5f, SH * 0.35f, SH * 0.14f);
 		
-		rectGamePuseText = new Rect (SW * 0.38f, SH * 0.25f, SW * 0.30f, SH * 0.1f);
+		rectGamePauseText = new Rect (SW * 0.38f, SH * 0.25f, SW * 0.30f, SH * 0.1f);
 		// The ammo label starts 20 px right of the 100 px gun icon: the gun is at w/2-100 and the
 		// label at w/2+20.
-		rectTopAmo = new Rect (Screen.width/2-100+120, 7, 350, 200);
+		rectTopAmmo = new Rect (Screen.width/2-100+120, 7, 350, 200);
 		rectTopGun = new Rect (Screen.width/2-100, 7, 100, 45);
 
-		rectResatrtGamOver = new Rect (SW * 0.38f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
-		rectManuGamOver = new Rect (SW * 0.57f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
-		rectGameSuccesText = new Rect (SW * 0.38f, SH * 0.25f, SW * 0.30f, SH * 0.1f);
+		rectRestartGameOver = new Rect (SW * 0.38f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
+		rectMenuGameOver = new Rect (SW * 0.57f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
+		rectGameSuccessText = new Rect (SW * 0.38f, SH * 0.25f, SW * 0.30f, SH * 0.1f);
 		rectNextLevel = new Rect (SW * 0.32f, SH * 0.5f, SH * 0.18f, SH * 0.14f);
 
 		rectPause = new Rect (7, 11, 50, 50);
@@ -99,7 +99,7 @@ public class GamePlay : MonoBehaviour
 		rectBestScr = new Rect (SH * 0.027f, SH * 0.21f, SH * 0.2f, SH * 0.2f);
 		rectTotalHits = new Rect (SH * 0.027f, SH * 0.26f, SH * 0.2f, SH * 0.2f);
 		rectHeadShotMsg = new Rect (SH * 0.027f, SH * 0.31f, SH * 0.2f, SH * 0.2f);
-		rectGamOvrText = new Rect (SW * 0.38f, SH * 0.25f, SW * 0.30f, SH * 0.1f);
+		rectGameOverText = new Rect (SW * 0.38f, SH * 0.25f, SW * 0.30f, SH * 0.1f);
 		rectRateUs = new Rect (SW * 0.46f - SW * 0.30f / 2, SH * 0.5f + 100, SW * 0.40f, SH * 0.14f);
 		
 		// The values are compared case-sensitively: the tutorial key uses "true" and the music key
@@ -204,10 +204,10 @@ public class GamePlay : MonoBehaviour
 		// once per scene.
 		if (Global.isSuccess && !successDone) {
 			successDone = true;
-			int i = SecurePlayerPrefs.GetInt ("unlockLevel", "1", Global.PASSWORD);
+			int unlockLevel = SecurePlayerPrefs.GetInt ("unlockLevel", "1", Global.PASSWORD);
 				// Only clearing the highest unlocked level moves the unlock forward. With
 				// unlockLevel 5, clearing level 3 changes nothing.
-				if(selectedLevel == i){
+				if(selectedLevel == unlockLevel){
 					SecurePlayerPrefs.SetString ("unlockLevel", (selectedLevel + 1) + string.Empty, Global.PASSWORD);
 				}
 			int totalGold = SecurePlayerPrefs.GetInt ("totalGold", "0", Global.PASSWORD);
@@ -215,7 +215,7 @@ public class GamePlay : MonoBehaviour
 
 			// This switches on the unlock level read before saving, not on selectedLevel. Clearing
 			// any level while unlockLevel is 3 sets ACHIVEMENT_1.
-			switch (i)
+			switch (unlockLevel)
 			{
 			    case 3:
 					SecurePlayerPrefs.SetString ("ACHIVEMENT_1", "True", Global.PASSWORD);
@@ -318,7 +318,7 @@ public class GamePlay : MonoBehaviour
 			rateUs = false;
 			adIsShowing = true;
 			PlayerPrefs.Save ();
-			ShowAdInstertetial ();
+			ShowAdInterstitial ();
 			alpha = 0.1f;
 		}
 
@@ -357,7 +357,7 @@ public class GamePlay : MonoBehaviour
 		alpha += (alpha) / 20;
 		alphaColor.a = alpha;
 		GUI.color = alphaColor;
-		GUI.Label (rectGamePuseText, gamePause, guiSkin.customStyles [14]);
+		GUI.Label (rectGamePauseText, gamePause, guiSkin.customStyles [14]);
 		if (PlayerAudioSource != null) {
 			PlayerAudioSource.Stop ();
 		}
@@ -389,7 +389,7 @@ public class GamePlay : MonoBehaviour
 			Application.LoadLevel (Application.loadedLevel);
 		}
 
-		if (GUI.Button (rectManu , string.Empty,  guiSkin.customStyles [6])) {
+		if (GUI.Button (rectMenu , string.Empty,  guiSkin.customStyles [6])) {
 			if (isSoundOn) {
 				GetComponent<AudioSource> ().PlayOneShot (buttonClick, 1f);
 			}
@@ -415,7 +415,7 @@ public class GamePlay : MonoBehaviour
 			Destroy (Player);
 			Instantiate(deadPlayer, Player.transform.position, Quaternion.identity);
 			HideGun ();				
-			ShowAdInstertetial ();
+			ShowAdInterstitial ();
 			alpha = 0.1f;
 			FB.Event4Js("fb_mobile_level_achieved", SecurePlayerPrefs.GetInt ("selectedLevel", "1", Global.PASSWORD) + " Failed");
 			Screen.sleepTimeout = SleepTimeout.SystemSetting;
@@ -429,9 +429,9 @@ public class GamePlay : MonoBehaviour
 			PlayerAudioSource.Stop ();
 		}
 
-		GUI.Label (rectGamOvrText, gameOver, guiSkin.customStyles [14]);
+		GUI.Label (rectGameOverText, gameOver, guiSkin.customStyles [14]);
 
-		if (GUI.Button (rectResatrtGamOver, string.Empty, guiSkin.customStyles [5])) {
+		if (GUI.Button (rectRestartGameOver, string.Empty, guiSkin.customStyles [5])) {
 			StartCoroutine (Load ());
 			if (isSoundOn) {
 				GetComponent<AudioSource> ().PlayOneShot (buttonClick, 1f);
@@ -443,7 +443,7 @@ public class GamePlay : MonoBehaviour
 			Application.LoadLevel (Application.loadedLevel);
 		}
 
-		if (GUI.Button (rectManuGamOver, string.Empty, guiSkin.customStyles [6])) {
+		if (GUI.Button (rectMenuGameOver, string.Empty, guiSkin.customStyles [6])) {
 			if (isSoundOn) {
 				GetComponent<AudioSource> ().PlayOneShot (buttonClick, 1f);
 			}
@@ -508,7 +508,7 @@ public class GamePlay : MonoBehaviour
 		if (PlayerAudioSource != null) {
 			PlayerAudioSource.Stop ();
 		}
-		GUI.Label (rectGameSuccesText, gameSuccess, guiSkin.customStyles [14]);
+		GUI.Label (rectGameSuccessText, gameSuccess, guiSkin.customStyles [14]);
 
 		// There are 18 levels, so the last one gets no Next Level button.
 		if (selectedLevel < 18) {
@@ -567,7 +567,7 @@ public class GamePlay : MonoBehaviour
 			Application.LoadLevel (Application.loadedLevel);
 		}
 
-		if (GUI.Button (rectManu , string.Empty,  guiSkin.customStyles [6])) {
+		if (GUI.Button (rectMenu , string.Empty,  guiSkin.customStyles [6])) {
 			if (isSoundOn) {
 				GetComponent<AudioSource> ().PlayOneShot (buttonClick, 1f);
 			}
@@ -592,7 +592,7 @@ public class GamePlay : MonoBehaviour
 
 		topWeapon = 68;
 		GUI.DrawTexture (rectTopGun, gunImage);
-		GUI.Label (rectTopAmo, gunHanddle.CurrentGun.AmmoPackMax+gunHanddle.CurrentGun.currentBulletsInMagazine + "/" + (gunHanddle.CurrentGun.AmmoPack + gunHanddle.CurrentGun.Clip), guiSkin.customStyles [9]);
+		GUI.Label (rectTopAmmo, gunHanddle.CurrentGun.AmmoPackMax+gunHanddle.CurrentGun.currentBulletsInMagazine + "/" + (gunHanddle.CurrentGun.AmmoPack + gunHanddle.CurrentGun.Clip), guiSkin.customStyles [9]);
 		ShowScores ();
 
 	}
@@ -612,7 +612,7 @@ public class GamePlay : MonoBehaviour
 	}
 
 
-	void ShowAdInstertetial ()
+	void ShowAdInterstitial ()
 	{
 		int i = SecurePlayerPrefs.GetInt ("totalIntertitialShown", "1", Global.PASSWORD);
 
