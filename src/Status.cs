@@ -15,7 +15,7 @@ public class Status : MonoBehaviour
 	public bool isHited;
 	public AudioClip[] deadSound;
 	
-	private Vector3 velositydamage=new Vector3(0,0,0);
+	private Vector3 velocityDamage=new Vector3(0,0,0);
 	private AS_ActionCamera actioncam;
 	private AS_RagdollReplace ragdollReplace;
 	
@@ -23,7 +23,7 @@ public class Status : MonoBehaviour
 	public string idleAnimationName="idle";
 	public string playerTag="Player";
 	
-	public void ApplyDamage(int damage,Vector3 velosity,string objTag)
+	public void ApplyDamage(int damage,Vector3 velocity,string objTag)
 	{
 		// Once dead, further hits are ignored, so score, gold and kill counts are awarded only
 		// once per enemy.
@@ -32,7 +32,7 @@ public class Status : MonoBehaviour
 		
 		hp-=damage;
 		// Kept for the impulse applied to the ragdoll in CopyTransformsRecurse.
-		velositydamage=velosity;
+		velocityDamage=velocity;
 		
 		if(hp<=0)
 		{
@@ -192,7 +192,7 @@ public class Status : MonoBehaviour
 				{
 					actioncam.ObjectLookAt=ragdollReplace.LootAtObject.gameObject;
 					if(ragdollReplace.GetComponent<Rigidbody>())
-						ragdollReplace.GetComponent<Rigidbody>().AddForce(velositydamage,ForceMode.Impulse);
+						ragdollReplace.GetComponent<Rigidbody>().AddForce(velocityDamage,ForceMode.Impulse);
 				}
 		
 		foreach(Transform child in dst.transform) 
