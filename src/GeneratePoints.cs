@@ -19,7 +19,7 @@ public class GeneratePoints : MonoBehaviour
 	public string objId;
 	public int maxObsAtATime = 1;					//Total objs at time
 	public int TotalObjectGen = 3;				//Total ooject gen
-	private int totalObjs2Gen = 0;
+	private int totalObjsGenerated = 0;
 
 	public ObjectRoot[] objectRoot;
 	public float walkSpeed = 1;
@@ -63,7 +63,7 @@ public class GeneratePoints : MonoBehaviour
 			if (aliveObjs >= maxObsAtATime)
 				return;
 			
-			totalObjs2Gen += 1; 
+			totalObjsGenerated += 1; 
 			
 			// Each spawn picks one random root, and its points give the spawn position and the
 			// patrol path.
@@ -100,7 +100,7 @@ public class GeneratePoints : MonoBehaviour
 
 			aliveObjs += 1;
 			
-			if (totalObjs2Gen >= TotalObjectGen)
+			if (totalObjsGenerated >= TotalObjectGen)
 				CancelInvoke ("WalkOnAtATime");
 			
 		}
@@ -113,7 +113,7 @@ public class GeneratePoints : MonoBehaviour
 			if (aliveObjs >= maxObsAtATime)
 				return;
 			
-			totalObjs2Gen += 1; 
+			totalObjsGenerated += 1; 
 			
 			ObjectRoot aRoot = objectRoot [Random.Range (0, objectRoot.Length)];
 			
@@ -159,16 +159,16 @@ public class GeneratePoints : MonoBehaviour
 			
 			// With TotalObjectGen = 3, the third spawn stops the repeating call, and destroyed
 			// enemies are not replaced after that.
-			if (totalObjs2Gen >= TotalObjectGen)
+			if (totalObjsGenerated >= TotalObjectGen)
 				CancelInvoke ("WalkAndRun");
 			
 		}
 
 	}
 
-	void ObjDestroyed(string parm){
+	void ObjDestroyed(string id){
 		// Events from enemies with another objId belong to other spawners and are ignored.
-		if( parm == objId ){
+		if( id == objId ){
 			aliveObjs -= 1;
 			
 		}
